@@ -36,6 +36,11 @@ namespace Sample
 		{
 			Field<System.Windows.Forms.Timer> (main, "timerStatus").Enabled = false;
 			FormMain.printer.Disconnect ();
+			// Dialogs left to the finalizer reach for their owner's disposed fonts under Mono.
+			main.m_Settings.Dispose ();
+			main.m_Properties.Dispose ();
+			main.m_Status.Dispose ();
+			main.m_Input.Dispose ();
 			main.Close ();
 			Directory.Delete (ports, true);
 		}
