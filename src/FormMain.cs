@@ -443,7 +443,7 @@ namespace Sample
 						msgIcon = MessageBoxIcon.Warning;
 
 						string selFile="";
-						openFileDialog1.Filter = "Text Files|*.txt|Binary Files|*.bin,*.dat|Bitmap Files|*.bmp|All Files|*.*||";
+						openFileDialog1.Filter = "Text Files|*.txt|Binary Files|*.bin;*.dat|Bitmap Files|*.bmp|All Files|*.*||";
 						if (openFileDialog1.ShowDialog() == DialogResult.OK)
 						{
 								selFile = openFileDialog1.FileName;

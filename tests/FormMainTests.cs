@@ -251,16 +251,33 @@ namespace Sample
 		}
 
 		[Fact]
-		public void SendDataFileSendsTheFile()
+		public void SendDataFileListsAndSendsTheBinaryFile()
 		{
-			File.WriteAllBytes (Port ("data.txt"), new byte[] { 0x41, 0x00, 0xFF });
+			File.WriteAllBytes (Port ("data.bin"), new byte[] { 0x41, 0x00, 0xFF });
 			Click ("btnConnect");
+			List<string> listed = new List<string> ();
 			Click ("btnSendDataFile", delegate (Form form)
 			{
 				OpenFileDialog dialog = Field<OpenFileDialog> (main, "openFileDialog1");
-				Field<ComboBox> (dialog, "fileNameComboBox").Text = Port ("data.txt");
+				Field<ComboBox> (dialog, "fileNameComboBox").Text = ports;
+				Field<Button> (dialog, "openSaveButton").PerformClick ();
+				Field<ComboBox> (dialog, "fileTypeComboBox").SelectedItem = "Binary Files";
+				// The file view fills in the background.
+				ListView view = Field<ListView> (dialog, "mwfFileView");
+				DateTime end = DateTime.Now.AddSeconds (5);
+				while (view.Items.Count == 0 && DateTime.Now < end)
+				{
+					Application.DoEvents ();
+					Thread.Sleep (20);
+				}
+				foreach (ListViewItem item in view.Items)
+				{
+					listed.Add (item.Text);
+				}
+				Field<ComboBox> (dialog, "fileNameComboBox").Text = "data.bin";
 				Field<Button> (dialog, "openSaveButton").PerformClick ();
 			});
+			Assert.Equal (new[] { "data.bin" }, listed);
 			Assert.Equal ("1B-52-00-41-00-FF", Sent ());
 			Assert.Equal (" SendDataFile = 0", messages[1]);
 		}
