@@ -139,20 +139,20 @@ namespace Sample
 		/// </summary>
 		private void FormStatus_Load(object sender, System.EventArgs e)
 		{
-				int status = FormMain.printer_status;
-				txtStatus.Text = status.ToString ("X");
-				txtPaperOut.Text = ErrorText (status, 0x01);
-				txtHeadUp.Text = ErrorText (status, 0x02);
-				txtVpVoltage.Text = ErrorText (status, 0x04);
-				txtHeadTemperature.Text = ErrorText (status, 0x08);
-				txtDipSwitch.Text = ErrorText (status, 0x10);
-				switch ((status >> 5) & 0x03)
-				{
-					case 0: txtBattery.Text = "8.0 V or higher"; break;
-					case 1: txtBattery.Text = "7.5 to 8.0 V"; break;
-					case 2: txtBattery.Text = "7.0 to 7.5 V"; break;
-					default: txtBattery.Text = "lower than 7.0 V"; break;
-				}
+			int status = FormMain.printer_status;
+			txtStatus.Text = status.ToString ("X");
+			txtPaperOut.Text = ErrorText (status, 0x01);
+			txtHeadUp.Text = ErrorText (status, 0x02);
+			txtVpVoltage.Text = ErrorText (status, 0x04);
+			txtHeadTemperature.Text = ErrorText (status, 0x08);
+			txtDipSwitch.Text = ErrorText (status, 0x10);
+			switch ((status >> 5) & 0x03)
+			{
+				case 0: txtBattery.Text = "8.0 V or higher"; break;
+				case 1: txtBattery.Text = "7.5 to 8.0 V"; break;
+				case 2: txtBattery.Text = "7.0 to 7.5 V"; break;
+				default: txtBattery.Text = "lower than 7.0 V"; break;
+			}
 		}
 
 		/// <summary>

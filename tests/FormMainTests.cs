@@ -110,17 +110,25 @@ namespace Sample
 		}
 
 		/// <summary>
+		/// Pumps messages, so timers tick and views fill, until done or five seconds have passed
+		/// </summary>
+		private static void PumpUntil(Func<bool> done)
+		{
+			DateTime end = DateTime.Now.AddSeconds (5);
+			while (!done () && DateTime.Now < end)
+			{
+				Application.DoEvents ();
+				Thread.Sleep (20);
+			}
+		}
+
+		/// <summary>
 		/// Pumps messages, so the status timer ticks, until the status box holds the text
 		/// </summary>
 		private void WaitForStatus(string text)
 		{
 			TextBox box = Field<TextBox> (main, "txtStatus");
-			DateTime end = DateTime.Now.AddSeconds (5);
-			while (!box.Text.Contains (text) && DateTime.Now < end)
-			{
-				Application.DoEvents ();
-				Thread.Sleep (20);
-			}
+			PumpUntil (() => box.Text.Contains (text));
 			Assert.Contains (text, box.Text);
 		}
 
@@ -264,12 +272,7 @@ namespace Sample
 				Field<ComboBox> (dialog, "fileTypeComboBox").SelectedItem = "Binary Files";
 				// The file view fills in the background.
 				ListView view = Field<ListView> (dialog, "mwfFileView");
-				DateTime end = DateTime.Now.AddSeconds (5);
-				while (view.Items.Count == 0 && DateTime.Now < end)
-				{
-					Application.DoEvents ();
-					Thread.Sleep (20);
-				}
+				PumpUntil (() => view.Items.Count != 0);
 				foreach (ListViewItem item in view.Items)
 				{
 					listed.Add (item.Text);
